@@ -32,7 +32,7 @@ namespace NETWORKLIST
 	{
 		private void Cleanup()
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				if (m_ConnectionPoint != null)
@@ -41,14 +41,14 @@ namespace NETWORKLIST
 					{
 						m_ConnectionPoint.Unadvise(iNetworkConnectionEvents_SinkHelper.m_dwCookie);
 					}
-					Marshal.ReleaseComObject((object)m_ConnectionPoint);
+					Marshal.ReleaseComObject(m_ConnectionPoint);
 					m_ConnectionPoint = null;
 					m_aEventSinkHelpers = null;
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace NETWORKLIST
 	{
 		private void Cleanup()
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				if (m_ConnectionPoint != null)
@@ -57,14 +57,14 @@ namespace NETWORKLIST
 					{
 						m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
 					}
-					Marshal.ReleaseComObject((object)m_ConnectionPoint);
+					Marshal.ReleaseComObject(m_ConnectionPoint);
 					m_ConnectionPoint = null;
 					m_aEventSinkHelpers = null;
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 	}

@@ -30,7 +30,7 @@ namespace NETWORKLIST
 		/// </summary>
 		private void Cleanup()
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				if (m_ConnectionPoint != null)
@@ -39,14 +39,14 @@ namespace NETWORKLIST
 					{
 						m_ConnectionPoint.Unadvise(iNetworkListManagerEvents_SinkHelper.m_dwCookie);
 					}
-					Marshal.ReleaseComObject((object)m_ConnectionPoint);
+					Marshal.ReleaseComObject(m_ConnectionPoint);
 					m_ConnectionPoint = null;
 					m_aEventSinkHelpers = null;
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 	}

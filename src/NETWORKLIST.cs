@@ -72,7 +72,7 @@ namespace NETWORKLIST
 			// FindConnectionPoint is asked for.
 			Guid guid = new Guid(array);
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out pp);
-			m_ConnectionPoint = (IConnectionPoint)(object)pp;
+			m_ConnectionPoint = pp;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
@@ -80,7 +80,7 @@ namespace NETWORKLIST
 		{
 			// Every add and remove locks this instance, so the list, the connection point and the
 			// Init-on-first-use check change together.
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -95,25 +95,25 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					// Advise is called before the sink is added to the list. If Advise throws,
 					// nothing is recorded, and no cookie exists to Unadvise later.
-					m_ConnectionPoint.Advise((object)(object)iNetworkListManagerEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkListManagerEvents_SinkHelper, out pdwCookie);
 					// The cookie from Advise is kept on the sink; remove passes it to Unadvise to
 					// detach this exact sink.
 					iNetworkListManagerEvents_SinkHelper.m_dwCookie = pdwCookie;
 					// The delegate is set after Advise returns. A callback that arrives between
 					// the two finds it null and is dropped by the null check in the sink.
 					iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkListManagerEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkListManagerEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -134,7 +134,7 @@ namespace NETWORKLIST
 								// Delegate equality compares target and method, so a handler added
 								// twice is found at its first entry, and each remove call takes
 								// away one entry only.
-								if (iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate != null && ((object)iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate).Equals((object)(object)param0))
+								if (iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate != null && iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate.Equals(param0))
 								{
 									// The entry leaves the list before Unadvise is called. If
 									// Unadvise throws, the list no longer holds this sink, but the
@@ -151,7 +151,7 @@ namespace NETWORKLIST
 									// This was the last sink. Releasing the connection point and
 									// setting both fields to null sends the next add back through
 									// Init, which looks up the connection point again.
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -170,7 +170,7 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace NETWORKLIST
 		public void Dispose()
 		{
 			Cleanup();
-			GC.SuppressFinalize((object)this);
+			GC.SuppressFinalize(this);
 		}
 	}
 
@@ -287,13 +287,13 @@ namespace NETWORKLIST
 			array[15] = 59;
 			Guid guid = new Guid(array);
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out pp);
-			m_ConnectionPoint = (IConnectionPoint)(object)pp;
+			m_ConnectionPoint = pp;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
 		public void add_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -304,21 +304,21 @@ namespace NETWORKLIST
 					}
 					INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = new INetworkEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkEvents_SinkHelper.m_NetworkAddedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -335,7 +335,7 @@ namespace NETWORKLIST
 								// Only sinks whose NetworkAdded delegate is set can match here. A
 								// handler added for another event on this provider is never
 								// removed by this call, even if it is the same delegate.
-								if (iNetworkEvents_SinkHelper.m_NetworkAddedDelegate != null && ((object)iNetworkEvents_SinkHelper.m_NetworkAddedDelegate).Equals((object)(object)param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkAddedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkAddedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -346,7 +346,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -363,13 +363,13 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void add_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -380,21 +380,21 @@ namespace NETWORKLIST
 					}
 					INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = new INetworkEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -408,7 +408,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate != null && ((object)iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate).Equals((object)(object)param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -416,7 +416,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -433,13 +433,13 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void add_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -450,21 +450,21 @@ namespace NETWORKLIST
 					}
 					INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = new INetworkEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -478,7 +478,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate != null && ((object)iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate).Equals((object)(object)param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -486,7 +486,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -503,13 +503,13 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void add_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -520,21 +520,21 @@ namespace NETWORKLIST
 					}
 					INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = new INetworkEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -548,7 +548,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate != null && ((object)iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate).Equals((object)(object)param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -556,7 +556,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -573,7 +573,7 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
@@ -585,7 +585,7 @@ namespace NETWORKLIST
 		public void Dispose()
 		{
 			Cleanup();
-			GC.SuppressFinalize((object)this);
+			GC.SuppressFinalize(this);
 		}
 	}
 
@@ -660,13 +660,13 @@ namespace NETWORKLIST
 			array[15] = 59;
 			Guid guid = new Guid(array);
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out pp);
-			m_ConnectionPoint = (IConnectionPoint)(object)pp;
+			m_ConnectionPoint = pp;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
 		public void add_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -677,21 +677,21 @@ namespace NETWORKLIST
 					}
 					INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = new INetworkConnectionEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkConnectionEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkConnectionEvents_SinkHelper, out pdwCookie);
 					iNetworkConnectionEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkConnectionEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkConnectionEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -705,7 +705,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = (INetworkConnectionEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate != null && ((object)iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate).Equals((object)(object)param0))
+								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkConnectionEvents_SinkHelper.m_dwCookie);
@@ -713,7 +713,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -730,13 +730,13 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void add_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -747,21 +747,21 @@ namespace NETWORKLIST
 					}
 					INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = new INetworkConnectionEvents_SinkHelper();
 					int pdwCookie = 0;
-					m_ConnectionPoint.Advise((object)(object)iNetworkConnectionEvents_SinkHelper, out pdwCookie);
+					m_ConnectionPoint.Advise(iNetworkConnectionEvents_SinkHelper, out pdwCookie);
 					iNetworkConnectionEvents_SinkHelper.m_dwCookie = pdwCookie;
 					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate = param0;
-					m_aEventSinkHelpers.Add((object)(object)iNetworkConnectionEvents_SinkHelper);
+					m_aEventSinkHelpers.Add(iNetworkConnectionEvents_SinkHelper);
 				}
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
 		public void remove_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0)
 		{
-			Monitor.Enter((object)this);
+			Monitor.Enter(this);
 			try
 			{
 				checked
@@ -775,7 +775,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = (INetworkConnectionEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate != null && ((object)iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate).Equals((object)(object)param0))
+								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate.Equals(param0))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkConnectionEvents_SinkHelper.m_dwCookie);
@@ -783,7 +783,7 @@ namespace NETWORKLIST
 									{
 										break;
 									}
-									Marshal.ReleaseComObject((object)m_ConnectionPoint);
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 									break;
@@ -800,7 +800,7 @@ namespace NETWORKLIST
 			}
 			finally
 			{
-				Monitor.Exit((object)this);
+				Monitor.Exit(this);
 			}
 		}
 
@@ -812,7 +812,7 @@ namespace NETWORKLIST
 		public void Dispose()
 		{
 			Cleanup();
-			GC.SuppressFinalize((object)this);
+			GC.SuppressFinalize(this);
 		}
 	}
 }
