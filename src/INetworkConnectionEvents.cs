@@ -7,25 +7,25 @@ namespace NETWORKLIST
 	[ComImport, Guid("DCB00007-570F-4A9B-8D69-199FDBA5723B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface INetworkConnectionEvents
 	{
-		void NetworkConnectionConnectivityChanged(Guid param0, NLM_CONNECTIVITY param1);
+		void NetworkConnectionConnectivityChanged(Guid connectionId, NLM_CONNECTIVITY connectivity);
 
-		void NetworkConnectionPropertyChanged(Guid param0, NLM_CONNECTION_PROPERTY_CHANGE param1);
+		void NetworkConnectionPropertyChanged(Guid connectionId, NLM_CONNECTION_PROPERTY_CHANGE propertyChange);
 	}
 
-	public delegate void INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler(Guid param0, NLM_CONNECTIVITY param1);
+	public delegate void INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler(Guid connectionId, NLM_CONNECTIVITY connectivity);
 
-	public delegate void INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler(Guid param0, NLM_CONNECTION_PROPERTY_CHANGE param1);
+	public delegate void INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler(Guid connectionId, NLM_CONNECTION_PROPERTY_CHANGE propertyChange);
 
 	[ComEventInterface(typeof(INetworkConnectionEvents), typeof(INetworkConnectionEvents_EventProvider))]
 	public interface INetworkConnectionEvents_Event
 	{
-		void add_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0);
+		void add_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler handler);
 
-		void remove_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0);
+		void remove_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler handler);
 
-		void add_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0);
+		void add_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler handler);
 
-		void remove_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0);
+		void remove_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler handler);
 	}
 
 	internal sealed partial class INetworkConnectionEvents_EventProvider

@@ -7,41 +7,41 @@ namespace NETWORKLIST
 	[ComImport, Guid("DCB00004-570F-4A9B-8D69-199FDBA5723B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface INetworkEvents
 	{
-		void NetworkAdded(Guid param0);
+		void NetworkAdded(Guid networkId);
 
-		void NetworkDeleted(Guid param0);
+		void NetworkDeleted(Guid networkId);
 
-		void NetworkConnectivityChanged(Guid param0, NLM_CONNECTIVITY param1);
+		void NetworkConnectivityChanged(Guid networkId, NLM_CONNECTIVITY connectivity);
 
-		void NetworkPropertyChanged(Guid param0, NLM_NETWORK_PROPERTY_CHANGE param1);
+		void NetworkPropertyChanged(Guid networkId, NLM_NETWORK_PROPERTY_CHANGE propertyChange);
 	}
 
-	public delegate void INetworkEvents_NetworkAddedEventHandler(Guid param0);
+	public delegate void INetworkEvents_NetworkAddedEventHandler(Guid networkId);
 
-	public delegate void INetworkEvents_NetworkDeletedEventHandler(Guid param0);
+	public delegate void INetworkEvents_NetworkDeletedEventHandler(Guid networkId);
 
-	public delegate void INetworkEvents_NetworkConnectivityChangedEventHandler(Guid param0, NLM_CONNECTIVITY param1);
+	public delegate void INetworkEvents_NetworkConnectivityChangedEventHandler(Guid networkId, NLM_CONNECTIVITY connectivity);
 
-	public delegate void INetworkEvents_NetworkPropertyChangedEventHandler(Guid param0, NLM_NETWORK_PROPERTY_CHANGE param1);
+	public delegate void INetworkEvents_NetworkPropertyChangedEventHandler(Guid networkId, NLM_NETWORK_PROPERTY_CHANGE propertyChange);
 
 	[ComEventInterface(typeof(INetworkEvents), typeof(INetworkEvents_EventProvider))]
 	public interface INetworkEvents_Event
 	{
-		void add_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0);
+		void add_NetworkAdded(INetworkEvents_NetworkAddedEventHandler handler);
 
-		void remove_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0);
+		void remove_NetworkAdded(INetworkEvents_NetworkAddedEventHandler handler);
 
-		void add_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0);
+		void add_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler handler);
 
-		void remove_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0);
+		void remove_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler handler);
 
-		void add_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0);
+		void add_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler handler);
 
-		void remove_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0);
+		void remove_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler handler);
 
-		void add_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0);
+		void add_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler handler);
 
-		void remove_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0);
+		void remove_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler handler);
 	}
 
 	internal sealed partial class INetworkEvents_EventProvider

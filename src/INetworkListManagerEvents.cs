@@ -6,10 +6,10 @@ namespace NETWORKLIST
 	[ComImport, Guid("DCB00001-570F-4A9B-8D69-199FDBA5723B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface INetworkListManagerEvents
 	{
-		void ConnectivityChanged(NLM_CONNECTIVITY param0);
+		void ConnectivityChanged(NLM_CONNECTIVITY connectivity);
 	}
 
-	public delegate void INetworkListManagerEvents_ConnectivityChangedEventHandler(NLM_CONNECTIVITY param0);
+	public delegate void INetworkListManagerEvents_ConnectivityChangedEventHandler(NLM_CONNECTIVITY connectivity);
 
 	/// <summary>
 	/// The COM runtime finds and creates the provider through ComEventInterface.
@@ -17,9 +17,9 @@ namespace NETWORKLIST
 	[ComEventInterface(typeof(INetworkListManagerEvents), typeof(INetworkListManagerEvents_EventProvider))]
 	public interface INetworkListManagerEvents_Event
 	{
-		void add_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler param0);
+		void add_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler handler);
 
-		void remove_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler param0);
+		void remove_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler handler);
 	}
 
 	internal sealed partial class INetworkListManagerEvents_EventProvider

@@ -17,13 +17,13 @@ namespace NETWORKLIST
 
 		public int m_dwCookie;
 
-		public void ConnectivityChanged(NLM_CONNECTIVITY param0)
+		public void ConnectivityChanged(NLM_CONNECTIVITY connectivity)
 		{
 			// The sink gets a callback for every event of its interface. It forwards only the
 			// delegate it holds and ignores the rest.
 			if (m_ConnectivityChangedDelegate != null)
 			{
-				m_ConnectivityChangedDelegate(param0);
+				m_ConnectivityChangedDelegate(connectivity);
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace NETWORKLIST
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler param0)
+		public void add_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler handler)
 		{
 			// Every add and remove locks this instance, so the list, the connection point and the
 			// Init-on-first-use check change together.
@@ -101,7 +101,7 @@ namespace NETWORKLIST
 					iNetworkListManagerEvents_SinkHelper.m_dwCookie = pdwCookie;
 					// The delegate is set after Advise returns. A callback that arrives between
 					// the two finds it null and is dropped by the null check in the sink.
-					iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate = param0;
+					iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkListManagerEvents_SinkHelper);
 				}
 			}
@@ -111,7 +111,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler param0)
+		public void remove_ConnectivityChanged(INetworkListManagerEvents_ConnectivityChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -134,7 +134,7 @@ namespace NETWORKLIST
 								// Delegate equality compares target and method, so a handler added
 								// twice is found at its first entry, and each remove call takes
 								// away one entry only.
-								if (iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate != null && iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate.Equals(param0))
+								if (iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate != null && iNetworkListManagerEvents_SinkHelper.m_ConnectivityChangedDelegate.Equals(handler))
 								{
 									// The entry leaves the list before Unadvise is called. If
 									// Unadvise throws, the list no longer holds this sink, but the
@@ -156,7 +156,7 @@ namespace NETWORKLIST
 									m_aEventSinkHelpers = null;
 									break;
 								}
-								// If no sink matches param0, the loop stops after count items and
+								// If no sink matches handler, the loop stops after count items and
 								// nothing changes, so removing an unknown handler does nothing.
 								num++;
 								if (num >= count)
@@ -178,9 +178,9 @@ namespace NETWORKLIST
 		/// The argument must be the source's IConnectionPointContainer. The cast throws
 		/// InvalidCastException otherwise. Nothing connects until the first add.
 		/// </summary>
-		public INetworkListManagerEvents_EventProvider(object param0)
+		public INetworkListManagerEvents_EventProvider(object eventSource)
 		{
-			m_ConnectionPointContainer = (IConnectionPointContainer)param0;
+			m_ConnectionPointContainer = (IConnectionPointContainer)eventSource;
 		}
 
 		/// <summary>
@@ -211,35 +211,35 @@ namespace NETWORKLIST
 
 		public int m_dwCookie;
 
-		public void NetworkAdded(Guid param0)
+		public void NetworkAdded(Guid networkId)
 		{
 			if (m_NetworkAddedDelegate != null)
 			{
-				m_NetworkAddedDelegate(param0);
+				m_NetworkAddedDelegate(networkId);
 			}
 		}
 
-		public void NetworkDeleted(Guid param0)
+		public void NetworkDeleted(Guid networkId)
 		{
 			if (m_NetworkDeletedDelegate != null)
 			{
-				m_NetworkDeletedDelegate(param0);
+				m_NetworkDeletedDelegate(networkId);
 			}
 		}
 
-		public void NetworkConnectivityChanged(Guid param0, NLM_CONNECTIVITY param1)
+		public void NetworkConnectivityChanged(Guid networkId, NLM_CONNECTIVITY connectivity)
 		{
 			if (m_NetworkConnectivityChangedDelegate != null)
 			{
-				m_NetworkConnectivityChangedDelegate(param0, param1);
+				m_NetworkConnectivityChangedDelegate(networkId, connectivity);
 			}
 		}
 
-		public void NetworkPropertyChanged(Guid param0, NLM_NETWORK_PROPERTY_CHANGE param1)
+		public void NetworkPropertyChanged(Guid networkId, NLM_NETWORK_PROPERTY_CHANGE propertyChange)
 		{
 			if (m_NetworkPropertyChangedDelegate != null)
 			{
-				m_NetworkPropertyChangedDelegate(param0, param1);
+				m_NetworkPropertyChangedDelegate(networkId, propertyChange);
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace NETWORKLIST
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0)
+		public void add_NetworkAdded(INetworkEvents_NetworkAddedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -306,7 +306,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkEvents_SinkHelper.m_NetworkAddedDelegate = param0;
+					iNetworkEvents_SinkHelper.m_NetworkAddedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
@@ -316,7 +316,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkAdded(INetworkEvents_NetworkAddedEventHandler param0)
+		public void remove_NetworkAdded(INetworkEvents_NetworkAddedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -335,7 +335,7 @@ namespace NETWORKLIST
 								// Only sinks whose NetworkAdded delegate is set can match here. A
 								// handler added for another event on this provider is never
 								// removed by this call, even if it is the same delegate.
-								if (iNetworkEvents_SinkHelper.m_NetworkAddedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkAddedDelegate.Equals(param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkAddedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkAddedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -367,7 +367,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void add_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0)
+		public void add_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -382,7 +382,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate = param0;
+					iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
@@ -392,7 +392,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler param0)
+		public void remove_NetworkDeleted(INetworkEvents_NetworkDeletedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -408,7 +408,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate.Equals(param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkDeletedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -437,7 +437,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void add_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0)
+		public void add_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -452,7 +452,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate = param0;
+					iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
@@ -462,7 +462,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler param0)
+		public void remove_NetworkConnectivityChanged(INetworkEvents_NetworkConnectivityChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -478,7 +478,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate.Equals(param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkConnectivityChangedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -507,7 +507,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void add_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0)
+		public void add_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -522,7 +522,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkEvents_SinkHelper, out pdwCookie);
 					iNetworkEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate = param0;
+					iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkEvents_SinkHelper);
 				}
 			}
@@ -532,7 +532,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler param0)
+		public void remove_NetworkPropertyChanged(INetworkEvents_NetworkPropertyChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -548,7 +548,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkEvents_SinkHelper iNetworkEvents_SinkHelper = (INetworkEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate.Equals(param0))
+								if (iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate != null && iNetworkEvents_SinkHelper.m_NetworkPropertyChangedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkEvents_SinkHelper.m_dwCookie);
@@ -577,9 +577,9 @@ namespace NETWORKLIST
 			}
 		}
 
-		public INetworkEvents_EventProvider(object param0)
+		public INetworkEvents_EventProvider(object eventSource)
 		{
-			m_ConnectionPointContainer = (IConnectionPointContainer)param0;
+			m_ConnectionPointContainer = (IConnectionPointContainer)eventSource;
 		}
 
 		public void Dispose()
@@ -602,19 +602,19 @@ namespace NETWORKLIST
 
 		public int m_dwCookie;
 
-		public void NetworkConnectionConnectivityChanged(Guid param0, NLM_CONNECTIVITY param1)
+		public void NetworkConnectionConnectivityChanged(Guid connectionId, NLM_CONNECTIVITY connectivity)
 		{
 			if (m_NetworkConnectionConnectivityChangedDelegate != null)
 			{
-				m_NetworkConnectionConnectivityChangedDelegate(param0, param1);
+				m_NetworkConnectionConnectivityChangedDelegate(connectionId, connectivity);
 			}
 		}
 
-		public void NetworkConnectionPropertyChanged(Guid param0, NLM_CONNECTION_PROPERTY_CHANGE param1)
+		public void NetworkConnectionPropertyChanged(Guid connectionId, NLM_CONNECTION_PROPERTY_CHANGE propertyChange)
 		{
 			if (m_NetworkConnectionPropertyChangedDelegate != null)
 			{
-				m_NetworkConnectionPropertyChangedDelegate(param0, param1);
+				m_NetworkConnectionPropertyChangedDelegate(connectionId, propertyChange);
 			}
 		}
 
@@ -664,7 +664,7 @@ namespace NETWORKLIST
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
-		public void add_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0)
+		public void add_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -679,7 +679,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkConnectionEvents_SinkHelper, out pdwCookie);
 					iNetworkConnectionEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate = param0;
+					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkConnectionEvents_SinkHelper);
 				}
 			}
@@ -689,7 +689,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler param0)
+		public void remove_NetworkConnectionConnectivityChanged(INetworkConnectionEvents_NetworkConnectionConnectivityChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -705,7 +705,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = (INetworkConnectionEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate.Equals(param0))
+								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionConnectivityChangedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkConnectionEvents_SinkHelper.m_dwCookie);
@@ -734,7 +734,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void add_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0)
+		public void add_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -749,7 +749,7 @@ namespace NETWORKLIST
 					int pdwCookie = 0;
 					m_ConnectionPoint.Advise(iNetworkConnectionEvents_SinkHelper, out pdwCookie);
 					iNetworkConnectionEvents_SinkHelper.m_dwCookie = pdwCookie;
-					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate = param0;
+					iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate = handler;
 					m_aEventSinkHelpers.Add(iNetworkConnectionEvents_SinkHelper);
 				}
 			}
@@ -759,7 +759,7 @@ namespace NETWORKLIST
 			}
 		}
 
-		public void remove_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler param0)
+		public void remove_NetworkConnectionPropertyChanged(INetworkConnectionEvents_NetworkConnectionPropertyChangedEventHandler handler)
 		{
 			Monitor.Enter(this);
 			try
@@ -775,7 +775,7 @@ namespace NETWORKLIST
 							while (true)
 							{
 								INetworkConnectionEvents_SinkHelper iNetworkConnectionEvents_SinkHelper = (INetworkConnectionEvents_SinkHelper)m_aEventSinkHelpers[num];
-								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate.Equals(param0))
+								if (iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate != null && iNetworkConnectionEvents_SinkHelper.m_NetworkConnectionPropertyChangedDelegate.Equals(handler))
 								{
 									m_aEventSinkHelpers.RemoveAt(num);
 									m_ConnectionPoint.Unadvise(iNetworkConnectionEvents_SinkHelper.m_dwCookie);
@@ -804,9 +804,9 @@ namespace NETWORKLIST
 			}
 		}
 
-		public INetworkConnectionEvents_EventProvider(object param0)
+		public INetworkConnectionEvents_EventProvider(object eventSource)
 		{
-			m_ConnectionPointContainer = (IConnectionPointContainer)param0;
+			m_ConnectionPointContainer = (IConnectionPointContainer)eventSource;
 		}
 
 		public void Dispose()
